@@ -267,7 +267,7 @@ namespace HelpersTestWeb
                 // through the catch below.
                 int credit_limit=(int)dt.Rows[0].ItemArray[2];
                 int outstanding_amount=(int)dt.Rows[0].ItemArray[3]; 
-                if (credit_limit + amount > outstanding_amount)
+                if (outstanding_amount + amount > credit_limit)
                 {
                     // Thrown inside the try so the rule violation passes through the same policy
                     // as database errors.

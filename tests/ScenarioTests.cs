@@ -90,6 +90,7 @@ public class ScenarioTests
 
     [Theory]
     [InlineData(0, "Limit excceeded. Invoice cannot be saved.")]
+    [InlineData(5000, "Invoice saved successfully")]
     [InlineData(null, BusinessMessage)]
     public async Task SaveInvoiceChecksCreditLimit(int? creditLimit, string expected)
     {
