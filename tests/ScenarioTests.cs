@@ -55,7 +55,8 @@ public class ScenarioTests
         command.Parameters.AddWithValue("@code", "ABC");
         command.ExecuteNonQuery();
         if (creditLimit == null) return;
-        command.CommandText = "INSERT INTO Customers (Code, Name, CreditLimit) VALUES (@code, 'ABC INC', @limit)";
+        command.CommandText = "INSERT INTO Customers (Code, Name, CreditLimit) VALUES (@code, @name, @limit)";
+        command.Parameters.AddWithValue("@name", "ABC INC");
         command.Parameters.AddWithValue("@limit", creditLimit);
         command.ExecuteNonQuery();
     }
